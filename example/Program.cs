@@ -8,14 +8,13 @@ for(string line; (line = Console.ReadLine()) != null;)
 	Console.WriteLine(scene.Play(line));
 
 public class Scene {
-	const float dt = 0.02f, cameraView = 30.0f;
+	const float cameraView = 30.0f;
 	public readonly GameObject app, runner, camera, gordao, platform;
 	readonly Renderer gordaoRenderer;
 	bool started, grounded;
 
 	public Scene(){
 		Object.world.Clear();
-		Time.deltaTime = dt;
 		app = new GameObject("App");
 		AppScript appScript = app.AddComponent<AppScript>();
 		appScript.gameStartTexture = new Texture2D();
@@ -89,8 +88,8 @@ public class Scene {
 				runner.SendMessage("OnCollisionEnter", new Collision { gameObject = other });
 			}
 		}
-		body.velocity = body.velocity + Physics.gravity * dt;
-		Vector3 position = runner.transform.position + body.velocity * dt;
+		body.velocity = body.velocity + Physics.gravity * Time.deltaTime;
+		Vector3 position = runner.transform.position + body.velocity * Time.deltaTime;
 		bool onPlatform = position.y <= 0;
 		if(onPlatform) position.y = body.velocity.y = 0;
 		runner.transform.position = position;
