@@ -23,7 +23,7 @@ public class CharacterScript : MonoBehaviour {
 	
 	public Vector3 initialPosition;
 	
-	bool touchingPlataform;
+	bool touchingPlatform;
 	
 	GameObject infoHUD;
 	
@@ -53,7 +53,7 @@ public class CharacterScript : MonoBehaviour {
 	
 	// sairam da plataforma
 	void OnCollisionExit(Collision collision){
-		touchingPlataform = false;
+		touchingPlatform = false;
 	}
 	
 	void OnCollisionEnter(Collision collision){
@@ -62,7 +62,7 @@ public class CharacterScript : MonoBehaviour {
 			animator.SetBool("caindo",true);
 			SendMessageUpwards("GameOver");
 		}
-		touchingPlataform = true;
+		touchingPlatform = true;
 	}
 	
 	void OnTriggerEnter(Collider col){
@@ -139,7 +139,7 @@ public class CharacterScript : MonoBehaviour {
 				
 				state = EStates.JUMPING;
 				
-				touchingPlataform = false;
+				touchingPlatform = false;
 				
 				rigidbody.AddForce(new Vector3(0,1,0)*rigidbody.mass*Mathf.Abs(Physics.gravity.y)*jump);
 			}
@@ -189,7 +189,7 @@ public class CharacterScript : MonoBehaviour {
 			break;
 			
 		case EStates.JUMPING:
-				if(touchingPlataform){
+				if(touchingPlatform){
 					animator.SetBool("pulandoUp",false);
 				state = EStates.RUNNING;
 				}
